@@ -24,7 +24,7 @@ public class FireTrap : MonoBehaviour
 	{
         // Set before Start runs, so Start skips its own setup and only one loop is started.
         init = true;
-        _delayTimer = (index - 1) * Random.Range(-0.4f, -0.7f);
+        _delayTimer = (index - 1) * Random.Range(0.4f, 0.7f);
 
         _boxCollider = GetComponent<BoxCollider>();
 

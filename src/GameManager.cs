@@ -301,15 +301,15 @@ public class GameManager : MonoBehaviour
             return;
         }
         CalCulateScore();
-        // Holding S, or one touch that stays or moves, rolls the character. Releasing S calls
-        // ChangeState.
+        // Holding S, or one touch that stays or moves, rolls the character. Releasing S or ending
+        // the touch calls ChangeState.
         if (Input.GetKey(KeyCode.S))
         {
             _playing = true;
             DoRoll();
             this.DoCamera();
         }
-        else if (Input.touchCount == 1)
+        else if (Input.touchCount == 1 && Input.GetTouch(0).phase != TouchPhase.Ended)
         {
             if (Input.GetTouch(0).phase == TouchPhase.Stationary || Input.GetTouch(0).phase == TouchPhase.Moved)
             {

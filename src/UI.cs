@@ -770,7 +770,7 @@ public class UI : MonoBehaviour
 		int score = PlayerPrefs.GetInt("BigerScore");
 		int presentScore = GameManager._instance.GetScore();
 		score = score > presentScore ? score : presentScore;
-		PlayerPrefs.SetInt("BigScore", score);
+		PlayerPrefs.SetInt("BigerScore", score);
 		if (!GameManager._instance._EN)
 		{
 			Best.text = "最高 : " + score.ToString();
