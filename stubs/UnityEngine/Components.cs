@@ -36,10 +36,7 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
     }
 
-    public class Collision
-    {
-        public Collider collider { get; internal set; }
-    }
+    public class Collision { }
 
     public static class Physics
     {
@@ -84,7 +81,7 @@ namespace UnityEngine
                 if (trigger)
                     Engine.Call(m, "OnTriggerEnter", other);
                 else
-                    Engine.Call(m, "OnCollisionEnter", new Collision { collider = other });
+                    Engine.Call(m, "OnCollisionEnter", new Collision());
         }
 
         static IEnumerable<T> Live<T>() where T : Component =>
@@ -181,14 +178,13 @@ namespace UnityEngine
         public Font(string name) { this.name = name; }
     }
 
-    // A GET request; yielding it waits a frame while the request runs.
+    // A GET request, made at once; yielding it waits a frame.
     public class WWW
     {
-        public string text { get; private set; }
         public string error { get; private set; }
         public WWW(string url)
         {
-            try { text = new HttpClient().GetStringAsync(url).GetAwaiter().GetResult(); }
+            try { new HttpClient().GetStringAsync(url).GetAwaiter().GetResult(); }
             catch (Exception e) { error = e.Message; }
         }
     }

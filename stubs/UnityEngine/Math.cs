@@ -120,8 +120,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random _random = new System.Random();
-        public static void InitState(int seed) => _random = new System.Random(seed);
+        static readonly System.Random _random = new System.Random();
         // The int form never returns max; the float form may return either end.
         public static int Range(int min, int max) => min >= max ? min : _random.Next(min, max);
         public static float Range(float min, float max) => min + (float)_random.NextDouble() * (max - min);
