@@ -143,6 +143,7 @@ namespace UnityEngine
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy;
+            bool wasLoading = loading;
             loading = true;
             try
             {
@@ -150,7 +151,7 @@ namespace UnityEngine
                 foreach (Component c in map.Values.OfType<Component>())
                     Relink(c, map);
             }
-            finally { loading = false; }
+            finally { loading = wasLoading; }
             if (parent != null)
                 copy.transform.SetParent(parent, false);
             if (placed)
@@ -159,7 +160,7 @@ namespace UnityEngine
                 copy.transform.rotation = rotation;
             }
             copy.name = original.name + "(Clone)";
-            if (copy.activeInHierarchy)
+            if (!loading && copy.activeInHierarchy)
                 Awaken(copy);
             return copy;
         }
