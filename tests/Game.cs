@@ -46,16 +46,18 @@ static class Game
     public static void StartRun() => Do("click UI/FirstView/HintLabel");
 
     // Runs the commands; returns what they and the game printed.
-    public static string Do(params string[] commands)
+    public static string Do(params string[] commands) => Capture(() =>
+    {
+        foreach (string command in commands)
+            Console.Write(Host.Execute(command));
+    });
+
+    public static string Capture(Action action)
     {
         TextWriter console = Console.Out;
         var output = new StringWriter();
         Console.SetOut(output);
-        try
-        {
-            foreach (string command in commands)
-                output.Write(Host.Execute(command));
-        }
+        try { action(); }
         finally { Console.SetOut(console); }
         return output.ToString();
     }

@@ -39,25 +39,15 @@ public class JobTests
         GM.BuyDlcPlayer(2);
         PlayerPrefs.SetString("Language", "SimplifiedChineseButton");
         PlayerPrefs.SetInt("playNum", 9);
-        Assert.DoesNotContain("ShowVideo", Game.Do("wait 0") + Capture(Game.Load));
+        Assert.DoesNotContain("ShowVideo", Game.Capture(Game.Load));
         Assert.Equal(10, PlayerPrefs.GetInt("playNum"));
 
-        Assert.Contains("ShowVideo", Capture(Game.Load));
+        Assert.Contains("ShowVideo", Game.Capture(Game.Load));
         Assert.Equal(0, PlayerPrefs.GetInt("playNum"));
         Assert.True(GM.IsBuy(2));
         Assert.False(GM._EN);
         Assert.Equal("商店", Game.Text("UI/FirstView/StoreLabel"));
         Assert.False(Game.Obj("Video").GetComponent<VideoPlayer>().enabled);
-    }
-
-    static string Capture(System.Action action)
-    {
-        var console = System.Console.Out;
-        var output = new System.IO.StringWriter();
-        System.Console.SetOut(output);
-        try { action(); }
-        finally { System.Console.SetOut(console); }
-        return output.ToString();
     }
 
     [Fact]

@@ -72,7 +72,7 @@ namespace UnityEngine
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
     }
 
-    public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional }
+    public enum SystemLanguage { English, Chinese, ChineseSimplified }
 
     public static class Application
     {
