@@ -194,7 +194,7 @@ public class AutoRoad : MonoBehaviour
         GameManager._instance._canRoadDestroy = true;
         while (_roadQueue.Count > 0)
         {
-            for (int i = 60; i < _roadQueue.Count; i++)
+            for (int i = _roadQueue.Count; i > 60; i--)
             {
                 GameObject _road = _roadQueue.Peek();
                 Destroy(_road.gameObject);
@@ -296,7 +296,7 @@ public class AutoRoad : MonoBehaviour
             for (int j = 0; j < v2.Count; j++)
             {
                 num *= 10;
-                num += v2[j];
+                num += v2[j] % 10;
             }
             // Slot 10 leaves a trailing 0 digit, which is removed here.
             if (num % 10 == 0)

@@ -399,6 +399,13 @@ public class GameManager : MonoBehaviour
         {
             // Yields before the first step, so the sprint's first roll happens on the next frame.
             yield return null;
+            // A pause or death holds the sprint at normal speed until play resumes.
+            while (_ispause || _isDeath)
+            {
+                Time.timeScale = 1;
+                yield return null;
+            }
+            Time.timeScale = 2.0f;
             if (_myModule.DoUpdate())
             {
                 _UI.UpdateGamingView();

@@ -515,7 +515,7 @@ public class UI : MonoBehaviour
             jo.Call("ShowVideo");
             _reward = true;
         });
-		GetButton(_goldCoinView_back).AddListener(() =>
+		GetButton(_goldCoinView_back.transform).AddListener(() =>
 		{
 			SetActiveFalse(_goldCoinView);
 			SetActiveTrue(_firstView);
@@ -686,7 +686,7 @@ public class UI : MonoBehaviour
 			{
 				Debug.Log("复活");
 				int money = PlayerPrefs.GetInt("Money");
-				if (money >= 60)
+				if (_resurgeNum == 0 && money >= 60)
 				{
 					Debug.Log("复活金币1");
 					money -= 60;
@@ -784,14 +784,14 @@ public class UI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the game-over screen and picks the revive button's face. The 60-coin threshold here
-	/// must stay equal to the one in the _ADSButton listener, so the button shows "Cost" exactly
-	/// when a paid revive will happen and shows the ad "Image" otherwise.
+	/// Shows the game-over screen and picks the revive button's face. The test here (no paid
+	/// revive yet and at least 60 coins) must stay equal to the one in the _ADSButton listener, so
+	/// the button shows "Cost" exactly when a paid revive will happen and the ad "Image" otherwise.
 	/// </summary>
 	public void Death()
 	{
 		int money = PlayerPrefs.GetInt("Money");
-		if (money >= 60)
+		if (_resurgeNum == 0 && money >= 60)
 		{
 			SetActiveTrue(_ADSButton.transform.Find("Cost"));
 			SetActiveFalse(_ADSButton.transform.Find("Image"));
@@ -1224,7 +1224,8 @@ public class UI : MonoBehaviour
 		return a.GetComponent<Button>().onClick;
 	}
 	/// <summary>
-	/// This overload adds no click sound; the skill button is silent.
+	/// This overload adds no click sound; the skill button is silent, and the gold coin view's
+	/// back button takes its sound from its first listener.
 	/// </summary>
 	private Button.ButtonClickedEvent GetButton(Transform a)
     {

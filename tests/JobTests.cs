@@ -140,6 +140,16 @@ public class JobTests
         Game.Do("wait 0.04");
         Assert.True(GM._dofast);
         Assert.Equal(2, Time.timeScale);
+
+        // A pause holds the sprint; it goes on after the countdown.
+        Game.Do("click UI/GamingView/PauseButton", "wait 0.04");
+        Vector3 paused = Game.Role;
+        Game.Do("wait 1");
+        Assert.Equal(paused, Game.Role);
+        Assert.Equal(1, Time.timeScale);
+        Game.Do("click UI/PauseView/ReplayButton", "wait 2.5");
+        Assert.True(GM._dofast);
+        Assert.Equal(2, Time.timeScale);
     }
 
     [Theory]
@@ -248,7 +258,8 @@ public class JobTests
         Assert.True(Game.Obj("Tower/Role/Ninja0").activeSelf);
         PlayerPrefs.SetInt("Money", 100);
         Game.TrapAtRole("_kanifTrap");
-        Game.Do("wait 0.3");
+        Assert.Contains("LoadInsert", Game.Do("wait 0.3"));
+        Assert.True(Game.Active("UI/GameOverView/ADSButton/Image"));
         Assert.Contains("ShowInsert", Game.Do("click UI/GameOverView/ADSButton", "wait 2.5"));
         Assert.Equal(100, PlayerPrefs.GetInt("Money"));
         Assert.False(GM._isDeath);

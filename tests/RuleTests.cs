@@ -79,7 +79,8 @@ public class RuleTests
         Game.LaterStart();
         Dictionary<int, int> sets = Game.Obj("Tower").GetComponent<AutoRoad>().vec;
         Assert.NotEmpty(sets);
-        foreach (int set in sets.Values)
+        // Slot 10, the corner, is dropped; alone it leaves a side without traps (0).
+        foreach (int set in sets.Values.Where(s => s != 0))
         {
             var slots = set.ToString().Select(c => c - '0').ToList();
             Assert.All(slots, s => Assert.InRange(s, 1, 9));
