@@ -686,7 +686,7 @@ public class UI : MonoBehaviour
 			{
 				Debug.Log("复活");
 				int money = PlayerPrefs.GetInt("Money");
-				if (_resurgeNum == 0 && money >= 60)
+				if (money >= 60)
 				{
 					Debug.Log("复活金币1");
 					money -= 60;
