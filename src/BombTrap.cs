@@ -9,15 +9,15 @@ public class BombTrap : MonoBehaviour
 	public void Init(int index)
 	{
 		// Index 1 drops immediately; index 3 waits 2 × 0.4–0.7, so 0.8–1.4 seconds.
-		_delayTimer = (float)(index - 1) * Random.Range(0.4f, 0.7f);
-		_body = base.transform.Find("Sphere");
+		_delayTimer = (index - 1) * Random.Range(0.4f, 0.7f);
+		_body = transform.Find("Sphere");
 		StartCoroutine(Go());
 	}
 
 	public void Init(float delayTimer)
 	{
 		_delayTimer = delayTimer;
-		_body = base.transform.Find("Sphere");
+		_body = transform.Find("Sphere");
 		StartCoroutine(Go());
 	}
 
@@ -30,7 +30,7 @@ public class BombTrap : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 			try
 			{
-				_body.transform.Rotate(-3f, 0f, 0f);
+				_body.Rotate(-3f, 0f, 0f);
 			}
 			catch
 			{

@@ -5,6 +5,6 @@ public class CollisionSound : MonoBehaviour
 	private void OnCollisionEnter(Collision collision)
 	{
 		// Needs an AudioSource here; each new contact restarts the clip.
-		base.GetComponent<AudioSource>().Play();
+		GetComponent<AudioSource>().Play();
 	}
 }

@@ -172,7 +172,7 @@ public class UI : MonoBehaviour
 	/// </summary>
 	public void Init(int dlcPlayer)
 	{
-		_dlcPlayer = dlcPlayer;		_EN = GameManager._instance._EN ? true : false;
+		_dlcPlayer = dlcPlayer;		_EN = GameManager._instance._EN;
 		//Button
 		_goldCoinButton = _dateView.Find("GoldCoinButton").gameObject;
 		_starButton = _dateView.Find("StarButton").gameObject;
@@ -1229,7 +1229,7 @@ public class UI : MonoBehaviour
 	/// </summary>
 	private Button.ButtonClickedEvent GetButton(Transform a)
     {
-		return a.gameObject.GetComponent<Button>().onClick;
+		return a.GetComponent<Button>().onClick;
 	}
 
 	public void SetActiveTrue(Transform a)
