@@ -196,8 +196,8 @@ public class AutoRoad : MonoBehaviour
         {
             for (int i = _roadQueue.Count; i > 60; i--)
             {
-                GameObject _road = _roadQueue.Peek();
-                Destroy(_road.gameObject);
+                GameObject road = _roadQueue.Peek();
+                Destroy(road);
                 _roadQueue.Dequeue();
             }
             // This delay sets how fast the road crumbles behind the player.
@@ -205,20 +205,20 @@ public class AutoRoad : MonoBehaviour
             // Peek throws InvalidOperationException on an empty queue. Here it is swallowed.
             try
             {
-                GameObject _road = _roadQueue.Peek();
+                GameObject road = _roadQueue.Peek();
                 _roadQueue.Dequeue();
                 Debug.Log("我依然工作");
-                GameManager._instance._roadDestrory.Enqueue(_road.transform);
+                GameManager._instance._roadDestrory.Enqueue(road.transform);
             }
             catch
             {
             }
             try
             {
-                GameObject _road = _roadQueue.Peek();
+                GameObject road = _roadQueue.Peek();
                 // RoleController renames a piece to "did" on contact. An untouched next piece
                 // means the player has fallen behind.
-                if (_road.name != "did")
+                if (road.name != "did")
                 {
                     GameManager._instance.FallToDeath();
                 }
@@ -291,12 +291,11 @@ public class AutoRoad : MonoBehaviour
         for (int i = index + 2; i < 11; i++)
         {
             v.Add(i);
-            List<int> v2 = v;
             int num = 0;
-            for (int j = 0; j < v2.Count; j++)
+            for (int j = 0; j < v.Count; j++)
             {
                 num *= 10;
-                num += v2[j] % 10;
+                num += v[j] % 10;
             }
             // Slot 10 leaves a trailing 0 digit, which is removed here.
             if (num % 10 == 0)
@@ -349,7 +348,7 @@ public class AutoRoad : MonoBehaviour
             _rang = GetRange(1, 4);
             GameObject _newtrap = _rang == 2 ? _redScroll : _blueScroll;
             // Scrolls are neither queued nor parented, so the effect cap does not remove them.
-            GameObject info = Instantiate(_newtrap,b.position, b.rotation);
+            Instantiate(_newtrap,b.position, b.rotation);
         }
         else
         {

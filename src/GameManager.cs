@@ -168,8 +168,7 @@ public class GameManager : MonoBehaviour
         GameObject tower = GameObject.Find("Tower");
         GameObject camera = GameObject.Find("Camera");
         Transform role = tower.transform.Find("Role");          
-        GameObject temp2= GameObject.Find("UI");
-        _UI = temp2.gameObject.GetComponent<UI>();
+        _UI = GameObject.Find("UI").GetComponent<UI>();
         _dlc = role.GetComponent<DLC>();
 
         _autoRoad = tower.GetComponent<AutoRoad>();
@@ -371,8 +370,7 @@ public class GameManager : MonoBehaviour
     }
     void DoCamera()     //摄像机跟随
     {
-      Vector3 RoleTransform=   _RoleController.GetRolePosition();
-      _doCamera.DoUpdate(RoleTransform);
+      _doCamera.DoUpdate(_RoleController.GetRolePosition());
     }
     public void AddMoney(int n)     //增加金币
     {

@@ -39,7 +39,6 @@ public class MyModule : MonoBehaviour
     }
     public PlayerInformation LoadPlayerInfo()
     {
-        PlayerInformation temp = JsonUtility.FromJson<PlayerInformation>(PlayerPrefs.GetString("GameData"));
-        return temp;
+        return JsonUtility.FromJson<PlayerInformation>(PlayerPrefs.GetString("GameData"));
     }
 }

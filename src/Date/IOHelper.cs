@@ -44,9 +44,7 @@ namespace Date
         /// </summary>
         private static string SerializeObject(object pObject)
         {
-            string JsonString = string.Empty;
-            JsonString = JsonConvert.SerializeObject(pObject);
-            return JsonString;
+            return JsonConvert.SerializeObject(pObject);
         }
 
         /// <summary>
@@ -80,10 +78,8 @@ namespace Date
         /// </summary>
         private static object DeserializeObject(string pString, Type pType)
         {
-            object JsonObject = null;
             // Returns null for an empty or "null" JSON string. Malformed JSON throws.
-            JsonObject = JsonConvert.DeserializeObject(pString, pType);
-            return JsonObject;
+            return JsonConvert.DeserializeObject(pString, pType);
         }
     }
 }
