@@ -261,17 +261,17 @@ public class AutoRoad : MonoBehaviour
     {
         TrapTransform(_kanifTrap, tenList[7]).GetComponent<KanifTrap>().Init(0);
     }
-    private GameObject TrapTransform(GameObject a, Transform b)
+    private GameObject TrapTransform(GameObject trap, Transform slot)
     {
-        GameObject info = Instantiate(a, b.position, b.rotation);
+        GameObject info = Instantiate(trap, slot.position, slot.rotation);
         _effectQueue.Enqueue(info);
-        info.transform.parent = b;
+        info.transform.parent = slot;
         return info;
     }
-    private int GetRange(int a, int b)
+    private int GetRange(int min, int max)
     {
-        // The integer overload excludes b, so GetRange(0, 10) yields 0..9.
-        return Random.Range(a, b);
+        // The integer overload excludes max, so GetRange(0, 10) yields 0..9.
+        return Random.Range(min, max);
     }
     public Dictionary<int, int> vec;
     List<int> v = new List<int>();
@@ -338,29 +338,29 @@ public class AutoRoad : MonoBehaviour
         }
 
     }
-    private void RangeTrapTransform(Transform b,int index)
+    private void RangeTrapTransform(Transform slot,int index)
     {
         // A 1 in 10 chance (value 8) places a scroll instead of a trap. Red appears for 2 out of
         // 1..3, blue otherwise.
-        int _rang = GetRange(0, 10);
-        if (_rang == 8)
+        int _roll = GetRange(0, 10);
+        if (_roll == 8)
         {
-            _rang = GetRange(1, 4);
-            GameObject _newtrap = _rang == 2 ? _redScroll : _blueScroll;
+            _roll = GetRange(1, 4);
+            GameObject _newtrap = _roll == 2 ? _redScroll : _blueScroll;
             // Scrolls are neither queued nor parented, so the effect cap does not remove them.
-            Instantiate(_newtrap,b.position, b.rotation);
+            Instantiate(_newtrap,slot.position, slot.rotation);
         }
         else
         {
             // The range 0..5 matches the order TrapList was filled in DoDfs, and each case below
             // matches that order.
-            _rang = GetRange(0, 6);
+            _roll = GetRange(0, 6);
             //0,1,2,3,4,5
-            GameObject _newtrap = TrapList[_rang];
-            GameObject info = Instantiate(_newtrap, b.position, b.rotation);
+            GameObject _newtrap = TrapList[_roll];
+            GameObject info = Instantiate(_newtrap, slot.position, slot.rotation);
             _effectQueue.Enqueue(info);
-            info.transform.parent = b;
-            switch (_rang)
+            info.transform.parent = slot;
+            switch (_roll)
             {
                 case 0:
                     info.GetComponent<FireTrap>().Init(index);

@@ -78,9 +78,9 @@ public class DLC : MonoBehaviour
     public void Fall()
     {
 
-        GameObject temp= Instantiate(_nowPlayer, transform.position,transform.rotation);
-        temp.AddComponent<Rigidbody>();
-        temp.transform.localScale = new Vector3(0.38f, 0.38f, 0.38f);
+        GameObject body= Instantiate(_nowPlayer, transform.position,transform.rotation);
+        body.AddComponent<Rigidbody>();
+        body.transform.localScale = new Vector3(0.38f, 0.38f, 0.38f);
     }
 
 }

@@ -80,16 +80,16 @@ public class GameManager : MonoBehaviour
         {
         }
         // The saved character index, which is 0 when the key is absent.
-        int temp= PlayerPrefs.GetInt("DLCplayer");
-        GetDetail(temp);
-        if (temp == 1)      //DLC id为1赠送加速器五级 1仅供测试
+        int dlcPlayer= PlayerPrefs.GetInt("DLCplayer");
+        GetDetail(dlcPlayer);
+        if (dlcPlayer == 1)      //DLC id为1赠送加速器五级 1仅供测试
         {
-            if (_playerInforMation._dic_DLCRole[temp]._rank_sprintGain == 5)
+            if (_playerInforMation._dic_DLCRole[dlcPlayer]._rank_sprintGain == 5)
             {
                 Dofast();
             }
         }
-        if(temp ==3)        //     赠送清除道路技能3
+        if(dlcPlayer ==3)        //     赠送清除道路技能3
         {
             _UI._skillButton.gameObject.SetActive(true);
         }
@@ -144,8 +144,8 @@ public class GameManager : MonoBehaviour
         {
             _playerInforMation = _myModule.LoadPlayerInfo();
             Debug.Log(_playerInforMation._dic_DLCRole.Count);
-            string temp = PlayerPrefs.GetString("Language");
-            if (temp == "EnglishButton")
+            string language = PlayerPrefs.GetString("Language");
+            if (language == "EnglishButton")
             {
                 _EN = true;
             }
@@ -189,17 +189,17 @@ public class GameManager : MonoBehaviour
             PlayerPrefs.SetInt("Restart", 0);
             if (PlayerPrefs.GetInt("isRemoveAD") == 0)      //判断广告是否解除
             {
-                int temp2 = PlayerPrefs.GetInt("playNum");
+                int playNum = PlayerPrefs.GetInt("playNum");
                 // On restarts playNum wraps from 4 back to 0 without an ad.
-                if (temp2 == 4)
+                if (playNum == 4)
                 {
-                    temp2 = 0;
+                    playNum = 0;
                 }
                 else
                 {
-                    temp2++;
+                    playNum++;
                 }
-                PlayerPrefs.SetInt("playNum", temp2);
+                PlayerPrefs.SetInt("playNum", playNum);
             }
             _UI.StartGame();
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -210,10 +210,10 @@ public class GameManager : MonoBehaviour
             Debug.Log(PlayerPrefs.GetInt("isRemoveAD") + "       AD");
             if (PlayerPrefs.GetInt("isRemoveAD") == 0)
             {
-                int temp2 = PlayerPrefs.GetInt("playNum");
+                int playNum = PlayerPrefs.GetInt("playNum");
                 // On other loads the counter climbs to 10. The load that finds 10 shows a video ad
                 // and resets it to 0.
-                if (temp2 == 10)
+                if (playNum == 10)
                 {
                     // jo is per instance, so on a fresh scene it is null until fetched. The
                     // current Android activity must expose ShowVideo.
@@ -223,13 +223,13 @@ public class GameManager : MonoBehaviour
                         jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                     }
                     jo.Call("ShowVideo");
-                    temp2 = 0;
+                    playNum = 0;
                 }
                 else
                 {
-                    temp2++;
+                    playNum++;
                 }
-                PlayerPrefs.SetInt("playNum", temp2);
+                PlayerPrefs.SetInt("playNum", playNum);
             } 
         }
         // _teach is set only in the first-launch branch of Awake.
@@ -241,12 +241,12 @@ public class GameManager : MonoBehaviour
     void Init()
     {
         // Order matters: the camera is placed from the role position after RoleController.Init.
-        int temp = PlayerPrefs.GetInt("DLCplayer");
-        _dlc.InitPlayer(temp);          //初始化主角
+        int dlcPlayer = PlayerPrefs.GetInt("DLCplayer");
+        _dlc.InitPlayer(dlcPlayer);          //初始化主角
         _autoRoad.Init();               
-        _RoleController.Init(_autoRoad,temp);
+        _RoleController.Init(_autoRoad,dlcPlayer);
         _doCamera.Init(_RoleController.GetRolePosition());
-        _UI.Init(temp);
+        _UI.Init(dlcPlayer);
         _myModule.Init();
         if (_EN)
         {
@@ -278,13 +278,13 @@ public class GameManager : MonoBehaviour
         // Only one piece is removed per call, so a backlog above 10 shrinks by one per fixed step.
         if (_roadDestrory.Count > 10)
         {
-            Transform temp = _roadDestrory.Peek();
-            Destroy(temp.gameObject);
+            Transform oldest = _roadDestrory.Peek();
+            Destroy(oldest.gameObject);
             _roadDestrory.Dequeue();
         }
-        foreach (Transform temp2 in _roadDestrory)
+        foreach (Transform road in _roadDestrory)
         {
-            temp2.position += new Vector3(0, -9 * Time.deltaTime, 0);
+            road.position += new Vector3(0, -9 * Time.deltaTime, 0);
         }
     }
     

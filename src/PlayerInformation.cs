@@ -139,17 +139,17 @@ public class PlayerInformation
         return GetCost(role._rank_sprintGain);
     }
     /// <summary>
-    /// Cost is 50 plus 50*i for each i from 1 to a, so rank 0 costs 50 and rank 3 costs 350. Any a
-    /// below 1 gives 50.
+    /// Cost is 50 plus 50*i for each i from 1 to rank, so rank 0 costs 50 and rank 3 costs 350.
+    /// Any rank below 1 gives 50.
     /// </summary>
-    private int GetCost(int a)
+    private int GetCost(int rank)
     {
-        int b = _baseCost;
-        for (int i = 1; i <= a; i++)
+        int cost = _baseCost;
+        for (int i = 1; i <= rank; i++)
         {
-            b += i * _baseCost;
+            cost += i * _baseCost;
         }
-        return b;
+        return cost;
     }
     //提高相应等级
     public void RankUpRoadDestroy(int dlcPlayer)       
@@ -182,9 +182,9 @@ public class PlayerInformation
         role._rank_sprintGain++;
         SaveInfo(dlcPlayer, role);
     }
-    private void SaveInfo(int dlcPlayer,Role tmp)
+    private void SaveInfo(int dlcPlayer,Role role)
     {
-        _dic_DLCRole[dlcPlayer] =  tmp;
+        _dic_DLCRole[dlcPlayer] =  role;
     }
     public bool IsBuy(int dlcPlayer)
     {
@@ -192,8 +192,8 @@ public class PlayerInformation
     }
     public void BuyDlcPlayer(int dlcPlayer)
     {
-        Role tmp = _dic_DLCRole[dlcPlayer];
-        tmp._isBuy = true;
-        SaveInfo(dlcPlayer, tmp);
+        Role role = _dic_DLCRole[dlcPlayer];
+        role._isBuy = true;
+        SaveInfo(dlcPlayer, role);
     }
 }

@@ -18,10 +18,10 @@ public class RoleController : MonoBehaviour
     private Coroutine _coroutine_shield;
     private Dictionary<int, UnityEngine.Events.UnityAction> _changePosAction = new Dictionary<int, UnityEngine.Events.UnityAction>();
 
-    public void Init(AutoRoad a,int dlcPlayer)
+    public void Init(AutoRoad autoRoad,int dlcPlayer)
     {
         _shielding = false;
-        _autoRoad = a;
+        _autoRoad = autoRoad;
         _timer = 0;
         _changeIndex = 0;
 

@@ -1215,40 +1215,40 @@ public class UI : MonoBehaviour
 	/// plays it twice. Listeners are appended, so the sound runs before the handler the caller
 	/// adds.
 	/// </summary>
-	private Button.ButtonClickedEvent GetButton(GameObject a)
+	private Button.ButtonClickedEvent GetButton(GameObject button)
 	{
-		a.GetComponent<Button>().onClick.AddListener(() =>
+		button.GetComponent<Button>().onClick.AddListener(() =>
 		{
 			_UIsound.Play();
 		});
-		return a.GetComponent<Button>().onClick;
+		return button.GetComponent<Button>().onClick;
 	}
 	/// <summary>
 	/// This overload adds no click sound; the skill button is silent, and the gold coin view's
 	/// back button takes its sound from its first listener.
 	/// </summary>
-	private Button.ButtonClickedEvent GetButton(Transform a)
+	private Button.ButtonClickedEvent GetButton(Transform button)
     {
-		return a.GetComponent<Button>().onClick;
+		return button.GetComponent<Button>().onClick;
 	}
 
-	public void SetActiveTrue(Transform a)
+	public void SetActiveTrue(Transform target)
     {
-		a.gameObject.SetActive(true);
+		target.gameObject.SetActive(true);
 	}
-	public void SetActiveTrue(GameObject a)
+	public void SetActiveTrue(GameObject target)
 	{
-		a.SetActive(true);
+		target.SetActive(true);
 	}
-	public void SetActiveFalse(Transform a)
+	public void SetActiveFalse(Transform target)
 	{
-		a.gameObject.SetActive(false);
+		target.gameObject.SetActive(false);
 	}
-	public void SetActiveFalse(GameObject a)
+	public void SetActiveFalse(GameObject target)
 	{
-		a.SetActive(false);
+		target.SetActive(false);
 	}
-	private void Log(string a)
+	private void Log(string message)
 	{
 	}
 	#endregion
