@@ -58,12 +58,12 @@ public class RuleTests
     public void IOHelperWritesReadsAndChecksFiles()
     {
         string dir = Path.Combine(Path.GetTempPath(), "ninja-io-" + System.Guid.NewGuid());
-        Date.IOHelper.CreatDirectory(dir);
+        Date.IOHelper.CreateDirectory(dir);
         Assert.True(Directory.Exists(dir));
         string file = Path.Combine(dir, "data.json");
-        Assert.False(Date.IOHelper.IsDirectoryExists(file));
+        Assert.False(Date.IOHelper.IsFileExists(file));
         Date.IOHelper.CreateFile(file, "{\"a\":1,\"b\":2}");
-        Assert.True(Date.IOHelper.IsDirectoryExists(file));
+        Assert.True(Date.IOHelper.IsFileExists(file));
         var data = (Dictionary<string, int>)Date.IOHelper.GetData(file, typeof(Dictionary<string, int>));
         Assert.Equal(2, data["b"]);
         Assert.Throws<FileNotFoundException>(() => Date.IOHelper.GetData(Path.Combine(dir, "missing.json"), typeof(object)));

@@ -12,9 +12,8 @@ namespace Date
         /// 判断一个文件是否存在
         /// </summary>
         /// <param name="fileName">文件名称</param>
-        public static bool IsDirectoryExists(string fileName)
+        public static bool IsFileExists(string fileName)
         {
-            // This checks for a file, not a directory.
             return System.IO.File.Exists(fileName);
         }
         /// <summary>
@@ -30,9 +29,9 @@ namespace Date
         /// <summary>
         /// 创建一个目录
         /// </summary>
-        public static void CreatDirectory(string fileName)
+        public static void CreateDirectory(string fileName)
         {
-            if (IsDirectoryExists(fileName))
+            if (IsFileExists(fileName))
             {
                 return;
             }
@@ -66,7 +65,7 @@ namespace Date
         /// <param name="pType">对象类型</param>
         public static object GetData(string fileName, Type pType)
         {
-            // Throws if the file does not exist. Callers can check IsDirectoryExists first.
+            // Throws if the file does not exist. Callers can check IsFileExists first.
             System.IO.StreamReader sr = System.IO.File.OpenText(fileName);
             string Data = sr.ReadToEnd();
             sr.Close();
