@@ -208,7 +208,7 @@ public class AutoRoad : MonoBehaviour
                 GameObject road = _roadQueue.Peek();
                 _roadQueue.Dequeue();
                 Debug.Log("我依然工作");
-                GameManager._instance._roadDestrory.Enqueue(road.transform);
+                GameManager._instance._roadDestroy.Enqueue(road.transform);
             }
             catch
             {
@@ -245,10 +245,10 @@ public class AutoRoad : MonoBehaviour
         switch (_level)
         {
             case 1:
-                Cas0(tenList);
+                Case0(tenList);
                 break;
             default:
-                CasDfs(tenList);
+                CaseDfs(tenList);
                 break;
         }
         // At most 10 placed traps are kept; the oldest are destroyed first.
@@ -257,7 +257,7 @@ public class AutoRoad : MonoBehaviour
             Destroy(_effectQueue.Dequeue());
         }
     }
-    private void Cas0(List<Transform> tenList)
+    private void Case0(List<Transform> tenList)
     {
         TrapTransform(_kanifTrap, tenList[7]).GetComponent<KanifTrap>().Init(0);
     }
@@ -321,10 +321,10 @@ public class AutoRoad : MonoBehaviour
         vec.Clear();
         v.Clear();
         dfs(-1);
-        // CasDfs picks keys from 0 to sum-2.
+        // CaseDfs picks keys from 0 to sum-2.
         sum = vec.Count;
     }
-    private void CasDfs(List<Transform> tenList)
+    private void CaseDfs(List<Transform> tenList)
     {
         int t = GetRange(0, sum-1);
         int num = vec[t];

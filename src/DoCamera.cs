@@ -15,7 +15,7 @@ public class DoCamera : MonoBehaviour
         _camera = this.transform.GetChild(0);
         ReturnIndex();
     }
-    public void RestarGame()
+    public void RestartGame()
     {
         this.transform.rotation = Quaternion.identity;
         _camera.position = new Vector3(-8.22f, 6.01f, 8.17f);
@@ -25,7 +25,7 @@ public class DoCamera : MonoBehaviour
 
     public void ReturnIndex()
     {
-        // The wide menu view. RestarGame swaps to the close gameplay view.
+        // The wide menu view. RestartGame swaps to the close gameplay view.
         _camera.position = new Vector3(-14, 21.23f , 13.95f);
         _camera.GetComponent<Camera>().orthographicSize = 21.15f;
         _coroutine = StartCoroutine(RotateCamera());

@@ -26,7 +26,7 @@ public class GameManager : MonoBehaviour
     public bool _EN;
     public bool _canRoadDestroy;
 
-    public Queue<Transform> _roadDestrory = new Queue<Transform>();
+    public Queue<Transform> _roadDestroy = new Queue<Transform>();
     public GameObject _roads;
     public static GameManager _instance;
     public PlayerInformation _playerInforMation;
@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour
     {
         Destroy(_roads);
         _gameBegan = true;
-        _doCamera.RestarGame();
+        _doCamera.RestartGame();
         GetComponent<AudioSource>().clip = _starGame_clip;
         try
         {
@@ -252,7 +252,7 @@ public class GameManager : MonoBehaviour
         {
             _UI.languagemanager.EnglishClick();
             _EN = true;
-            Debug.Log("切换y文");
+            Debug.Log("切换英文");
         }
         else
         {
@@ -261,7 +261,7 @@ public class GameManager : MonoBehaviour
             _UI.languagemanager.SimplifiedChineseClick();
         }
     }
-    void CalCulateScore()                   //计算距离
+    void CalculateScore()                   //计算距离
     {
         // Score only counts once _playing is set by the first roll input.
         if(_playing && _myModule.DoUpdate())
@@ -276,13 +276,13 @@ public class GameManager : MonoBehaviour
     void RoadDestroyed()                    //道路消失
     {
         // Only one piece is removed per call, so a backlog above 10 shrinks by one per fixed step.
-        if (_roadDestrory.Count > 10)
+        if (_roadDestroy.Count > 10)
         {
-            Transform oldest = _roadDestrory.Peek();
+            Transform oldest = _roadDestroy.Peek();
             Destroy(oldest.gameObject);
-            _roadDestrory.Dequeue();
+            _roadDestroy.Dequeue();
         }
-        foreach (Transform road in _roadDestrory)
+        foreach (Transform road in _roadDestroy)
         {
             road.position += new Vector3(0, -9 * Time.deltaTime, 0);
         }
@@ -299,7 +299,7 @@ public class GameManager : MonoBehaviour
         {
             return;
         }
-        CalCulateScore();
+        CalculateScore();
         // Holding S, or one touch that stays or moves, rolls the character. Releasing S or ending
         // the touch calls ChangeState.
         if (Input.GetKey(KeyCode.S))
@@ -445,7 +445,7 @@ public class GameManager : MonoBehaviour
         // The dictionary is cleared after all texts have been updated.
         _UI.languagemanager.dict.Clear();
     }
-    public int  GetGRoadDestroyCost(int dlcPlayer)      //获得道路破坏器购买费用
+    public int  GetRoadDestroyCost(int dlcPlayer)      //获得道路破坏器购买费用
     {
         return _playerInforMation.GetRoadDestroyCost(dlcPlayer);
     }
@@ -471,27 +471,27 @@ public class GameManager : MonoBehaviour
     public void RankUpRoadDestroy(int dlcPlayer)        //道路破坏器购买
     {
         _playerInforMation.RankUpRoadDestroy(dlcPlayer);
-        SavePlayerInfomation();
+        SavePlayerInformation();
     }
     public void RankUpShield(int dlcPlayer)             //护盾购买
     {
         _playerInforMation.RankUpShield(dlcPlayer);
-        SavePlayerInfomation();
+        SavePlayerInformation();
     }
     public void RankUpMoneyGain(int dlcPlayer)          //金币增益发生器购买
     {
         _playerInforMation.RankUpMoneyGain(dlcPlayer);
-        SavePlayerInfomation();
+        SavePlayerInformation();
     }
     public void RankUpScoreGain(int dlcPlayer)          //分数增益发生器
     {
         _playerInforMation.RankUpScoreGain(dlcPlayer);
-        SavePlayerInfomation();
+        SavePlayerInformation();
     }
     public void RankUpSprint(int dlcPlayer)             //加速器
     {
         _playerInforMation.RankUpSprint(dlcPlayer);
-        SavePlayerInfomation();
+        SavePlayerInformation();
     }
     public bool IsBuy(int dlcPlayer)                   //角色是否解锁
     {
@@ -500,9 +500,9 @@ public class GameManager : MonoBehaviour
     public void BuyDlcPlayer(int dlcPlayer)             //购买角色
     {
         _playerInforMation.BuyDlcPlayer(dlcPlayer);
-        SavePlayerInfomation();
+        SavePlayerInformation();
     }
-    private void SavePlayerInfomation()             //保存玩家信息
+    private void SavePlayerInformation()             //保存玩家信息
     {
         _myModule.SavePlayerInfo(_playerInforMation);
     }

@@ -30,7 +30,7 @@ public class PlayerInformation
     /// unlocked and every later entry locked. Each entry changes only the fields that differ from
     /// the previous one.
     /// </summary>
-    public void CreateNewPlayerInfo()       //玩家上始化
+    public void CreateNewPlayerInfo()       //玩家初始化
     {
         Role role;
 

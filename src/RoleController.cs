@@ -30,10 +30,10 @@ public class RoleController : MonoBehaviour
         // Each 2 s leg moves 6 horizontally, matching one road side. The corner trigger lowers the
         // 2.3 rise to 2.2, the road's own climb.
         _targetPos = _pos + new Vector3(0, 2.3f, -6);
-        _changePosAction.Add(0, this.changeTargetCas0);
-        _changePosAction.Add(1, this.changeTargetCas1);
-        _changePosAction.Add(2, this.changeTargetCas2);
-        _changePosAction.Add(3, this.changeTargetCas3);
+        _changePosAction.Add(0, this.changeTargetCase0);
+        _changePosAction.Add(1, this.changeTargetCase1);
+        _changePosAction.Add(2, this.changeTargetCase2);
+        _changePosAction.Add(3, this.changeTargetCase3);
     }
     public void DoUpdate()
     {
@@ -59,22 +59,22 @@ public class RoleController : MonoBehaviour
             transform.Rotate(-720*Time.deltaTime, 0, 0);
         }
     }
-    private void changeTargetCas0()
+    private void changeTargetCase0()
     {
         _pos = _targetPos;
         _targetPos = _pos + new Vector3(0, 2.3f, -6);
     }
-    private void changeTargetCas1()
+    private void changeTargetCase1()
     {
         _pos = _targetPos;
         _targetPos = _pos + new Vector3(6, 2.3f, 0);
     }
-    private void changeTargetCas2()
+    private void changeTargetCase2()
     {
         _pos = _targetPos;
         _targetPos = _pos + new Vector3(0, 2.3f, 6);
     }
-    private void changeTargetCas3()
+    private void changeTargetCase3()
     {
         _pos = _targetPos;
         _targetPos = _pos + new Vector3(-6, 2.3f, 0);

@@ -11,8 +11,8 @@ public class SwordTrap : MonoBehaviour
 
     Transform _body;
 
-    Vector3 _stratScale;
-    Vector3 _endScalse;
+    Vector3 _startScale;
+    Vector3 _endScale;
 
 
     /// <summary>
@@ -25,8 +25,8 @@ public class SwordTrap : MonoBehaviour
 
     void Start()
     {
-        _stratScale = new Vector3(1, 0, 1);
-        _endScalse = new Vector3(1, 1, 1);
+        _startScale = new Vector3(1, 0, 1);
+        _endScale = new Vector3(1, 1, 1);
 
         _body = transform.Find("swordBody");
 

@@ -61,7 +61,7 @@ public class UI : MonoBehaviour
 
 	//ShareViewC
 	private GameObject _shareViewC_wechatButton;
-	private GameObject _shreViewC_QQButton;
+	private GameObject _shareViewC_QQButton;
 	private GameObject _shareViewC_back;
 
 	//ShareViewE
@@ -200,7 +200,7 @@ public class UI : MonoBehaviour
 		_EnglishButton = _languageView.Find("English").gameObject;
 
 		_shareViewC_wechatButton = _shareViewC.Find("WechatButton").gameObject;
-		_shreViewC_QQButton = _shareViewC.Find("QQButton").gameObject;
+		_shareViewC_QQButton = _shareViewC.Find("QQButton").gameObject;
 		_shareViewC_back = _shareViewC.Find("BackButton").gameObject;
 		
 		_shareViewE_facebookButton = _shareViewE.Find("FacebookButton").gameObject;
@@ -258,7 +258,7 @@ public class UI : MonoBehaviour
 		AddListener();
 		UpdateScrollView();
 		UpdateDateView();
-		UpdateFistView();
+		UpdateFirstView();
 		UpdateRoleImage();
 
 		SetActiveFalse(_gameOverView);
@@ -426,7 +426,7 @@ public class UI : MonoBehaviour
             Log("微信分享");
 		});
 
-		GetButton(_shreViewC_QQButton).AddListener(() =>
+		GetButton(_shareViewC_QQButton).AddListener(() =>
 		{
             ShareResurrection.ShareMenu();
             Log("qq分享");
@@ -1071,7 +1071,7 @@ public class UI : MonoBehaviour
 		_starButton.transform.Find("NumberLabel").GetComponent<Text>().text = PlayerPrefs.GetInt("BigerScore").ToString();
 	}
 
-	private void UpdateFistView()
+	private void UpdateFirstView()
 	{
 		// A missing "HaveMusic" key reads as 0, so a fresh install starts with music off.
 		int haveMusic = PlayerPrefs.GetInt("HaveMusic");
@@ -1177,7 +1177,7 @@ public class UI : MonoBehaviour
 				_speedMutiButton.transform.Find("imgcoin").gameObject.SetActive(true);
 			}
 
-			if (GameManager._instance.GetGRoadDestroyCost(_dlcPlayer) == 800)
+			if (GameManager._instance.GetRoadDestroyCost(_dlcPlayer) == 800)
 			{
 				_dissipationSpeedMutiButton.transform.Find("coin").GetComponent<RectTransform>().localPosition = new Vector2(12.6f, -85.4f);
 				_dissipationSpeedMutiButton.GetComponent<Button>().enabled = false;
@@ -1187,7 +1187,7 @@ public class UI : MonoBehaviour
 			else
 			{
 				_dissipationSpeedMutiButton.transform.Find("coin").GetComponent<RectTransform>().localPosition = new Vector2(17.2f, -85.4f);
-				_dissipationSpeedMutiButton.transform.Find("coin").GetComponent<Text>().text = GameManager._instance.GetGRoadDestroyCost(index).ToString();
+				_dissipationSpeedMutiButton.transform.Find("coin").GetComponent<Text>().text = GameManager._instance.GetRoadDestroyCost(index).ToString();
 				_dissipationSpeedMutiButton.transform.Find("imgcoin").gameObject.SetActive(true);
 			}
 
